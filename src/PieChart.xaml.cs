@@ -68,11 +68,12 @@ namespace PieChart
 
         /// <summary>
         /// Rebuilds the slice list on each call. With a null or zero-total series it stops early
-        /// and leaves pieList empty, so show() adds no slices.
+        /// and leaves pieList empty and legendPanel null, so show() adds no slices and no legend.
         /// </summary>
         private void prepare()
         {
             pieList = new List<PieShape>();
+            this.legendPanel = null;
             int total = getTotalEntities();
             if (total == 0)
             {
@@ -224,10 +225,13 @@ namespace PieChart
         }
 
         /// <summary>
-        /// Calling this twice adds the same elements again.
+        /// Replaces whatever an earlier call showed, so calling it again after setData shows only
+        /// the new slices and legend.
         /// </summary>
         public void show()
         {
+            this.PieGrid.Children.Clear();
+            this.legendGrid.Children.Clear();
             foreach (PieShape shape in this.pieList)
             {
                 this.PieGrid.Children.Add(shape);
